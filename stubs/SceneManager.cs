@@ -1,0 +1,12 @@
+// The Unity engine stand-in's scene manager.
+namespace UnityEngine.SceneManagement;
+
+public static class SceneManager
+{
+    public static void LoadScene(int sceneBuildIndex)
+    {
+        Engine.objects.Clear();
+        Engine.coroutines.Clear();
+        Engine.layout(sceneBuildIndex);
+    }
+}

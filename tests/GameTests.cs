@@ -1,0 +1,64 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Example;
+
+public class GameTests
+{
+    public GameTests() => Start();
+
+    static string Plays(params string[] lines) => string.Join("\n", lines.Select(Play));
+
+    static string PlayUntil(string status) => Enumerable.Range(0, 1800).Select(_ => Play("0.0167")).First(s => s.Contains(status));
+
+    static Transform Enemy() => GameObject.FindGameObjectWithTag("Enemy").transform;
+
+    [Fact]
+    public void WalkAndLook() => Assert.Matches(@"pos=<0.0, 1.0, 25.0> yaw=0 .*=Locked,False .*\n.*yaw=90 pitch=90 .*\n.*pos=<-?0.0, 1.0, 20.0> yaw=90 pitch=-90 ",
+        Plays("1 Vertical=1", "1 MouseX=3.6 MouseY=-4", "1 MouseY=8 Horizontal=0.2"));
+
+    [Fact]
+    public void EnemyWaves() => Assert.Matches(@"enemies=1 nearest=<-?([5-9]\.\d|10\.0), 1\.0, -?([5-9]\.\d|10\.0)>.*\n.*enemies=1 .*\n.*enemies=2 ",
+        Plays("0.0167", "0.4833", "0.0167"));
+
+    [Fact]
+    public void EnemyChase()
+    {
+        Play("0.0333");
+        Vector3 toPlayer = Vector3.UnitY - Enemy().position;
+        Assert.True(Vector3.Dot(Vector3.Normalize(toPlayer), Enemy().forward) > 0.9999f);
+        Play("1");
+        Assert.Equal(toPlayer.Length() - 2, Vector3.Distance(Vector3.UnitY, Enemy().position), 0.001f);
+    }
+
+    [Fact]
+    public void ShootingAndRecoil()
+    {
+        Play("0.0167");
+        Vector3 at = Enemy().position;
+        Assert.Matches(@"Ammo: 99/100 enemies=1 .* gun={X:-0\.\d+ .*\n.*\n.*Ammo: 98/100 enemies=0 .* clips=fire .*\n.* gun={X:0 Y:1 Z:0 W:0}",
+            Plays("0.0167 click", $"0.0167 MouseX={float.Atan2(at.X, at.Z) * 432 / float.Pi}", "0.0167 click", "1"));
+    }
+
+    [Fact]
+    public void Reload()
+    {
+        Assert.Matches(@"clips= .*\n.*Ammo: 99/100 .*\n.*Ammo: 100/100 .* clips=reload .*\n.*Ammo: 100/100 .* clips= ", Plays("0.0167 R", "0.0167 click", "0.0167 R", "0.0167 click"));
+    }
+
+    [Fact]
+    public void HealthAndDeath()
+    {
+        PlayUntil("hp=2");
+        Assert.Contains("hp=2", Play("0.0167"));
+        Assert.Matches(@"(pos=.*) nearest=.* alive=False deathScreen=True cursor=None,True .*\n.*\1 nearest", PlayUntil("hp=0") + "\n" + Play("8 Vertical=1 MouseX=1 MouseY=1 click"));
+    }
+
+    [Fact]
+    public void DeathScreenButtons()
+    {
+        PlayUntil("hp=0");
+        Assert.Matches("hp=3 .* alive=True deathScreen=False", Plays("0 Exit", "0.0167 GoToScene=0"));
+        Assert.True(Engine.quit);
+    }
+}
