@@ -1,4 +1,3 @@
-// The engine's part: the scene and the input.
 using System;
 using System.Linq;
 using System.Reflection;

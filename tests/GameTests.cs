@@ -13,6 +13,12 @@ public class GameTests
 
     static Transform Enemy() => GameObject.FindGameObjectWithTag("Enemy").transform;
 
+    static string TurnToEnemy()
+    {
+        Play("0.0167");
+        return $"0.0167 MouseX={float.Atan2(Enemy().position.X, Enemy().position.Z) * 432 / float.Pi}";
+    }
+
     [Fact]
     public void WalkAndLook() => Assert.Matches(@"pos=<0.0, 1.0, 25.0> yaw=0 .*=Locked,False .*\n.*yaw=90 pitch=90 .*\n.*pos=<-?0.0, 1.0, 20.0> yaw=90 pitch=-90 ",
         Plays("1 Vertical=1", "1 MouseX=3.6 MouseY=-4", "1 MouseY=8 Horizontal=0.2"));
@@ -32,25 +38,17 @@ public class GameTests
     }
 
     [Fact]
-    public void ShootingAndRecoil()
-    {
-        Play("0.0167");
-        Vector3 at = Enemy().position;
-        Assert.Matches(@"Ammo: 99/100 enemies=1 .* gun={X:-0\.\d+ .*\n.*\n.*Ammo: 98/100 enemies=0 .* clips=fire .*\n.* gun={X:0 Y:1 Z:0 W:0}",
-            Plays("0.0167 click", $"0.0167 MouseX={float.Atan2(at.X, at.Z) * 432 / float.Pi}", "0.0167 click", "1"));
-    }
+    public void ShootingAndRecoil() => Assert.Matches(@"Ammo: 99/100 enemies=1 .* gun={X:-0\.\d+ .*\n.*\n.*Ammo: 98/100 enemies=0 .* clips=fire .*\n.* gun={X:0 Y:1 Z:0 W:0}",
+        Plays("0.0167 click", TurnToEnemy(), "0.0167 click", "1"));
 
     [Fact]
-    public void Reload()
-    {
-        Assert.Matches(@"clips= .*\n.*Ammo: 99/100 .*\n.*Ammo: 100/100 .* clips=reload .*\n.*Ammo: 100/100 .* clips= ", Plays("0.0167 R", "0.0167 click", "0.0167 R", "0.0167 click"));
-    }
+    public void Reload() => Assert.Matches(@"clips= .*\n.*Ammo: 99/100 .*\n.*Ammo: 100/100 .* clips=reload .*\n.*Ammo: 100/100 .* clips= ",
+        Plays("0.0167 R", "0.0167 click", "0.0167 R", "0.0167 click"));
 
     [Fact]
     public void HealthAndDeath()
     {
-        PlayUntil("hp=2");
-        Assert.Contains("hp=2", Play("0.0167"));
+        Assert.Matches("hp=2 .*$", Plays(TurnToEnemy(), "0.5 Vertical=1", "0.0167"));
         Assert.Matches(@"(pos=.*) nearest=.* alive=False deathScreen=True cursor=None,True .*\n.*\1 nearest", PlayUntil("hp=0") + "\n" + Play("8 Vertical=1 MouseX=1 MouseY=1 click"));
     }
 
