@@ -1,4 +1,4 @@
-// The Unity engine stand-in's scene manager.
+// Unity engine stand-in: the scene manager.
 namespace UnityEngine.SceneManagement;
 
 public static class SceneManager

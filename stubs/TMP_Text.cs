@@ -1,4 +1,4 @@
-// TMPro's text, in the Unity engine stand-in.
+// Unity engine stand-in: TMPro's text.
 namespace TMPro;
 
 public class TMP_Text : UnityEngine.Component

@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine, with a frame loop that the host steps.
+// A plain stand-in for the Unity engine, and a frame loop that the host steps.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,9 +22,8 @@ public static class Engine
         List<GameObject> scene = objects.ToList();
         scene.Where(started.Add).ToList().ForEach(o => Send(o, "Start"));
         scene.ForEach(o => Send(o, "Update"));
-        foreach (var c in coroutines.Where(c => c.at <= Time.timeAsDouble).ToList())
-            if (coroutines.Remove(c))
-                Resume(c.routine);
+        foreach (var c in coroutines.ToList().Where(c => c.at <= Time.timeAsDouble && coroutines.Remove(c)))
+            Resume(c.routine);
         List<Collider> colliders = Components<Collider>();
         foreach (Collider a in colliders)
             foreach (Collider b in colliders.Where(b => a != b && Vector3.Distance(a.transform.position, b.transform.position) < a.radius + b.radius))

@@ -42,8 +42,8 @@ public class GameTests
         Plays("0.0167 click", TurnToEnemy(), "0.0167 click", "1"));
 
     [Fact]
-    public void Reload() => Assert.Matches(@"clips= .*\n.*Ammo: 99/100 .*\n.*Ammo: 100/100 .* clips=reload .*\n.*Ammo: 100/100 .* clips= ",
-        Plays("0.0167 R", "0.0167 click", "0.0167 R", "0.0167 click"));
+    public void Reload() => Assert.Matches(@"clips= .*\n.*Ammo: 99/100 .*\n.*Ammo: 100/100 .* clips=reload .*\n.*Ammo: 100/100 .* clips= .*\n.*\n.*Ammo: 99/100",
+        Plays("0.0167 R", "0.0167 click", "0.0167 R", "0.0167 click", "1", "0.0167 click"));
 
     [Fact]
     public void HealthAndDeath()
