@@ -62,14 +62,15 @@ public static class Example
     public static string Play(string line)
     {
         string[] words = line.Split(' ');
+        UIButtons buttons = deathScreen.activeSelf ? deathScreen.GetComponent<UIButtons>() : null;
         Input.axes.Clear();
         foreach (string[] word in words[1..].Select(w => w.Split('=')))
             if (word[0] is "click" or "R")
                 Input.pressed.Add(word[0] == "R" ? KeyCode.R : (object)0);
             else if (word[0] == "Exit")
-                deathScreen.GetComponent<UIButtons>().Exit();
+                buttons?.Exit();
             else if (word[0] == "GoToScene")
-                deathScreen.GetComponent<UIButtons>().GoToScene(int.Parse(word[1]));
+                buttons?.GoToScene(int.Parse(word[1]));
             else
                 Input.axes[word[0].Replace("Mouse", "Mouse ")] = float.Parse(word[1]);
         var clips = gun.GetComponent<AudioSource>().played;

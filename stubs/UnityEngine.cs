@@ -1,4 +1,4 @@
-// A plain stand-in for the Unity engine, and a frame loop that the host steps.
+// A plain stand-in for the Unity engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;

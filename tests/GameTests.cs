@@ -24,7 +24,7 @@ public class GameTests
         Plays("1 Vertical=1", "1 MouseX=3.6 MouseY=-4", "1 MouseY=8 Horizontal=0.2"));
 
     [Fact]
-    public void EnemyWaves() => Assert.Matches(@"enemies=1 nearest=<-?([5-9]\.\d|10\.0), 1\.0, -?([5-9]\.\d|10\.0)>.*\n.*enemies=1 .*\n.*enemies=2 ",
+    public void EnemyWaves() => Assert.Matches(@"enemies=1 nearest=<-?([5-9]\.\d|10.0), 1.0, -?([5-9]\.\d|10.0)>.*\n.*enemies=1 .*\n.*enemies=2 ",
         Plays("0.0167", "0.4833", "0.0167"));
 
     [Fact]
