@@ -33,17 +33,17 @@ public static class Example
 
     static void Layout(int buildIndex)
     {
-        player = new GameObject("Player");
+        player = new("Player");
         player.transform.position = Vector3.UnitY;
         Add<CharacterController>(player);
         Add<PlayerMovement>(player);
-        GameObject cam = new GameObject("MainCamera", player.transform);
+        GameObject cam = new("MainCamera", player.transform);
         cam.transform.localPosition = new Vector3(0, 0.4f, 0);
         Add<Camera>(cam);
-        gun = new GameObject("Untagged", cam.transform);
-        hpText = Add<TMP_Text>(new GameObject());
-        ammoText = Add<TMP_Text>(new GameObject(), new { text = "Ammo: 100/100" });
-        deathScreen = Add<UIButtons>(new GameObject()).gameObject;
+        gun = new("Untagged", cam.transform);
+        hpText = Add<TMP_Text>(new());
+        ammoText = Add<TMP_Text>(new(), new { text = "Ammo: 100/100" });
+        deathScreen = Add<UIButtons>(new()).gameObject;
         deathScreen.SetActive(false);
         Add<PlayerHp>(player, new { deathScreen, hpText });
         Animation reloadAnimation = Add<Animation>(gun, new { length = 1f });
@@ -52,7 +52,7 @@ public static class Example
             reloadAnimation, ammoText, recoilCurve = new AnimationCurve(new(0, 0), new(1, 1)), startRot = Vector3.UnitY, finishRot = new Vector3(-0.3f, 1, 0),
             audioSource = Add<AudioSource>(gun), fireSoundClip = new AudioClip("fire"), reloadSoundClip = new AudioClip("reload")
         });
-        GameObject enemyPrefab = new GameObject("Enemy");
+        GameObject enemyPrefab = new("Enemy");
         Add<Collider>(enemyPrefab);
         Add<Enemy>(enemyPrefab, new { speed = 2, rotationSpeed = 5 });
         Engine.objects.Remove(enemyPrefab);
@@ -80,6 +80,6 @@ public static class Example
         Vector3 at = player.transform.position;
         Quaternion body = player.transform.rotation, head = Camera.main.transform.localRotation;
         var enemies = Engine.objects.Where(o => o.tag == "Enemy").Select(o => o.transform.position).OrderBy(e => Vector3.Distance(e, at));
-        return $"pos={at:0.0} yaw={MathF.Atan2(body.Y, body.W) * 360 / MathF.PI:0} pitch={MathF.Atan2(head.X, head.W) * 360 / MathF.PI:0} hp={hpText.text} {ammoText.text} enemies={enemies.Count()} nearest={enemies.FirstOrDefault():0.0} alive={player.GetComponent<PlayerMovement>().alive} deathScreen={deathScreen.activeSelf} cursor={Cursor.lockState},{Cursor.visible} clips={string.Join(",", clips)} gun={gun.transform.localRotation}";
+        return $"t={Time.timeAsDouble:0.00} pos={at:0.0} yaw={MathF.Atan2(body.Y, body.W) * 360 / MathF.PI:0} pitch={MathF.Atan2(head.X, head.W) * 360 / MathF.PI:0} hp={hpText.text} {ammoText.text} enemies={enemies.Count()} nearest={enemies.FirstOrDefault():0.0} alive={player.GetComponent<PlayerMovement>().alive} deathScreen={deathScreen.activeSelf} cursor={Cursor.lockState},{Cursor.visible} clips={string.Join(",", clips)} gun={gun.transform.localRotation}";
     }
 }

@@ -81,7 +81,7 @@ public class Component
 
     public static GameObject Instantiate(GameObject original)
     {
-        GameObject clone = new GameObject(original.tag);
+        GameObject clone = new(original.tag);
         clone.components = original.components.Select(c => (Component)c.MemberwiseClone()).ToList();
         clone.components.ForEach(c => c.gameObject = clone);
         return clone;
