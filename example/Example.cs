@@ -38,7 +38,7 @@ public static class Example
         Add<CharacterController>(player);
         Add<PlayerMovement>(player);
         GameObject cam = new("MainCamera", player.transform);
-        cam.transform.localPosition = new Vector3(0, 0.4f, 0);
+        cam.transform.localPosition = new(0, 0.4f, 0);
         Add<Camera>(cam);
         gun = new("Untagged", cam.transform);
         hpText = Add<TMP_Text>(new());
@@ -46,7 +46,7 @@ public static class Example
         deathScreen = Add<UIButtons>(new()).gameObject;
         deathScreen.SetActive(false);
         Add<PlayerHp>(player, new { deathScreen, hpText });
-        Animation reloadAnimation = Add<Animation>(gun, new { length = 1f });
+        var reloadAnimation = Add<Animation>(gun, new { length = 1f });
         Add<Gun>(gun, new
         {
             reloadAnimation, ammoText, recoilCurve = new AnimationCurve(new(0, 0), new(1, 1)), startRot = Vector3.UnitY, finishRot = new Vector3(-0.3f, 1, 0),
@@ -61,8 +61,8 @@ public static class Example
 
     public static string Play(string line)
     {
-        string[] words = line.Split(' ');
-        UIButtons buttons = deathScreen.activeSelf ? deathScreen.GetComponent<UIButtons>() : null;
+        var words = line.Split(' ');
+        var buttons = deathScreen.activeSelf ? deathScreen.GetComponent<UIButtons>() : null;
         Input.axes.Clear();
         foreach (string[] word in words[1..].Select(w => w.Split('=')))
             if (word[0] is "click" or "R")

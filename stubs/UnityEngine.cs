@@ -19,12 +19,12 @@ public static class Engine
     {
         Time.deltaTime = deltaTime;
         Time.timeAsDouble += deltaTime;
-        List<GameObject> scene = objects.ToList();
+        var scene = objects.ToList();
         scene.Where(started.Add).ToList().ForEach(o => Send(o, "Start"));
         scene.ForEach(o => Send(o, "Update"));
         foreach (var c in coroutines.ToList().Where(c => c.at <= Time.timeAsDouble && coroutines.Remove(c)))
             Resume(c.routine);
-        List<Collider> colliders = Components<Collider>();
+        var colliders = Components<Collider>();
         foreach (Collider a in colliders)
             foreach (Collider b in colliders.Where(b => a != b && Vector3.Distance(a.transform.position, b.transform.position) < a.radius + b.radius))
                 Send(a.gameObject, "OnTriggerEnter", b);
@@ -36,7 +36,8 @@ public static class Engine
     static void Send(GameObject o, string message, params object[] args)
     {
         foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>())
-            b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, args);
+            if (objects.Contains(o))
+                b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, args);
     }
 
     internal static void Resume(IEnumerator routine)
@@ -209,7 +210,7 @@ public static class Mathf
         public float x => v.X;
         public float y => v.Y;
         public float z => v.Z;
-        public Vector3 normalized => Vector3.Normalize(v);
+        public Vector3 normalized => v == default ? v : Vector3.Normalize(v);
         public static Vector3 up => Vector3.UnitY;
     }
 
