@@ -79,7 +79,7 @@ public static class Example
             Engine.Step(1 / 60f);
         Vector3 at = player.transform.position;
         Quaternion body = player.transform.rotation, head = Camera.main.transform.localRotation;
-        var enemies = Engine.objects.Where(o => o.tag == "Enemy").Select(o => o.transform.position).OrderBy(e => Vector3.Distance(e, at));
-        return $"t={Time.timeAsDouble:0.00} pos={at:0.0} yaw={MathF.Atan2(body.Y, body.W) * 360 / MathF.PI:0} pitch={MathF.Atan2(head.X, head.W) * 360 / MathF.PI:0} hp={hpText.text} {ammoText.text} enemies={enemies.Count()} nearest={enemies.FirstOrDefault():0.0} alive={player.GetComponent<PlayerMovement>().alive} deathScreen={deathScreen.activeSelf} cursor={Cursor.lockState},{Cursor.visible} clips={string.Join(",", clips)} gun={gun.transform.localRotation}";
+        var enemies = Engine.objects.Where(o => o.tag == "Enemy").Select(o => o.transform.position).OrderBy(e => Vector3.Distance(e, at)).ToList();
+        return $"t={Time.timeAsDouble:0.00} pos={at:0.0} yaw={MathF.Atan2(body.Y, body.W) * 360 / MathF.PI:0} pitch={MathF.Atan2(head.X, head.W) * 360 / MathF.PI:0} hp={hpText.text} {ammoText.text} enemies={enemies.Count} nearest={enemies.FirstOrDefault():0.0} alive={player.GetComponent<PlayerMovement>().alive} deathScreen={deathScreen.activeSelf} cursor={Cursor.lockState},{Cursor.visible} clips={string.Join(",", clips)} gun={gun.transform.localRotation}";
     }
 }
