@@ -49,7 +49,7 @@ public static class Example
         var reloadAnimation = Add<Animation>(gun, new { length = 1f });
         Add<Gun>(gun, new
         {
-            reloadAnimation, ammoText, recoilCurve = new AnimationCurve(new(0, 0), new(1, 1)), startRot = Vector3.UnitY, finishRot = new Vector3(-0.3f, 1, 0),
+            reloadAnimation, ammoText, recoilCurve = new AnimationCurve(new(0, 0), new(1, 1)), finishRot = new Vector3(-10, 0, 0),
             audioSource = Add<AudioSource>(gun), fireSoundClip = new AudioClip("fire"), reloadSoundClip = new AudioClip("reload")
         });
         GameObject enemyPrefab = new("Enemy");

@@ -60,7 +60,7 @@ public class Gun : MonoBehaviour
         }
         else { evaluetionTime = 1; }
         // At evaluetionTime 0 (just fired) the curve value picks the blend between finishRot and
-        // startRot; the rotations are built raw with w set to 0, not from Euler angles.
-        transform.localRotation = Quaternion.Lerp(new Quaternion(finishRot.x,finishRot.y,finishRot.z,0),new Quaternion(startRot.x, startRot.y, startRot.z, 0), recoilCurve.Evaluate(evaluetionTime));
+        // startRot, both Euler angles in degrees.
+        transform.localRotation = Quaternion.Lerp(Quaternion.Euler(finishRot),Quaternion.Euler(startRot), recoilCurve.Evaluate(evaluetionTime));
     }
 }

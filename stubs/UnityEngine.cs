@@ -122,7 +122,7 @@ public class Transform : Component
     public Vector3 forward => rotation * Vector3.UnitZ;
     public Vector3 right => rotation * Vector3.UnitX;
     public void Translate(Vector3 translation, Space relativeTo) => position += translation;
-    public void Rotate(Vector3 eulers) => localRotation *= Quaternion.Euler(eulers.X, eulers.Y, eulers.Z);
+    public void Rotate(Vector3 eulers) => localRotation *= Quaternion.Euler(eulers);
 }
 
 public class Collider : Component
@@ -217,6 +217,7 @@ public static class Mathf
     extension(Quaternion)
     {
         public static Quaternion Euler(float x, float y, float z) => Quaternion.CreateFromYawPitchRoll(y * MathF.PI / 180, x * MathF.PI / 180, z * MathF.PI / 180);
+        public static Quaternion Euler(Vector3 euler) => Quaternion.Euler(euler.X, euler.Y, euler.Z);
         public static Quaternion LookRotation(Vector3 f) => Quaternion.CreateFromYawPitchRoll(MathF.Atan2(f.X, f.Z), -MathF.Atan2(f.Y, MathF.Sqrt(f.X * f.X + f.Z * f.Z)), 0);
         public static Vector3 operator *(Quaternion q, Vector3 v) => Vector3.Transform(v, q);
     }

@@ -38,7 +38,7 @@ public class GameTests
     }
 
     [Fact]
-    public void ShootingAndRecoil() => PlayMatches(@"Ammo: 99/100 enemies=1 .* gun={X:-0\.\d+ .*\n.*\n.*Ammo: 98/100 enemies=0 .* clips=fire .*\n.* gun={X:0 Y:1 Z:0 W:0}",
+    public void ShootingAndRecoil() => PlayMatches(@"Ammo: 99/100 enemies=1 .* gun={X:-0\.\d+ .*\n.*\n.*Ammo: 98/100 enemies=0 .* clips=fire .*\n.* gun={X:0 Y:0 Z:0 W:1}",
         "0.0167 click", TurnToEnemy(), "0.0167 click", "1");
 
     [Fact]
